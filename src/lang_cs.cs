@@ -5,7 +5,7 @@ using System.Net;
 using System.IO;
 namespace lang_cs
 {
-    class lang_cs
+    public class lang_cs
     {
         public static String Login;
         public static String Register;
