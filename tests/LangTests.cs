@@ -49,6 +49,7 @@ namespace lang_cs.Tests
         public void FailedLoadShowsTheErrorBox()
         {
             WriteConfig("{}");
+            File.Delete("debug");
             Assert.DoesNotContain("lang_cs.setLang", ShownBoxText());
             File.WriteAllText("debug", "");
             String text = ShownBoxText();
