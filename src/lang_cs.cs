@@ -50,8 +50,11 @@ namespace lang_cs
                     LangID = 2;
                 }
                 HttpWebRequest myReq = (HttpWebRequest)HttpWebRequest.Create("https://assets.vpn-provider.example/config.json");
-                HttpWebResponse resp = (HttpWebResponse)myReq.GetResponse();
-                string rjson = new StreamReader(resp.GetResponseStream()).ReadToEnd();
+                string rjson;
+                using (HttpWebResponse resp = (HttpWebResponse)myReq.GetResponse())
+                {
+                    rjson = new StreamReader(resp.GetResponseStream()).ReadToEnd();
+                }
                 // With a dynamic result, each assignment below converts the JSON value to a string
                 // at run time.
                 dynamic json = Newtonsoft.Json.JsonConvert.DeserializeObject(rjson);
